@@ -212,14 +212,15 @@ public class InGameUI : MonoBehaviour {
 			TotalGameTime -= Time.deltaTime;
 			TimeTaken += Time.deltaTime;
 			TotalTime = (int)TotalGameTime;
-			// Minutes and seconds, for example 250 s shows as 4:10.
-			string myTime = string.Format("{0:0}:{1:00}",Mathf.Floor( TotalGameTime/60),TotalGameTime % 60); 
+			// Whole minutes and seconds, for example 250 s shows as 4:10 and 239.6 s as 3:59.
+			string myTime = string.Format("{0:0}:{1:00}",Mathf.Floor( TotalGameTime/60),Mathf.Floor(TotalGameTime % 60)); 
 			TotalRtime = (int)TimeTaken;
 			TimeRemaining.text = myTime;
 		
 			// Time up fires only once, because DiaTimeUp sets isGameOver.
 			if (TotalGameTime < 0f)
 			{
+				TimeRemaining.text = "0:00";
 				DiaTimeUp ();		
 			}
 			
@@ -297,8 +298,7 @@ public class InGameUI : MonoBehaviour {
             aud.PlayOneShot(clp);
             Pauseanim.SetBool("NoExit", false);
             Pauseanim.SetBool("Exit", true);
-            // The pause dialog freezes time after 2 s. BtnResume sets timeScale back to 1, so
-            // resuming inside that window can still be overridden by the pending Invoke.
+            // The pause dialog freezes time after 2 s; BtnResume cancels it if it has not fired.
             Invoke("TimeScaleZero", 2f);
             isGamePaused = true;
             isGameStart = false;
@@ -314,6 +314,7 @@ public class InGameUI : MonoBehaviour {
         aud.PlayOneShot(clp);
         Pauseanim.SetBool("NoExit", true);
         Pauseanim.SetBool("Exit", false);
+        CancelInvoke("TimeScaleZero");
         rcccan.GetComponent<Canvas>().enabled = true;
         isGamePaused = false;
         isGameStart = true;
