@@ -69,7 +69,9 @@ public class LevelTests : HostTest
     [Fact]
     public void PauseFreezesTimeAndResumeRunsTheClockAgain()
     {
-        Assert.Equal("", Run("pref Level 2", "load 2", "click InGameUI.BtnPause", "wait 3").Replace("scene 2", "").Replace("AdMob: load interstitial admob-interstitial-0002", "").Trim());
+        Run("pref Level 2", "load 2", "click InGameUI.BtnPause", "wait 3");
+        Assert.False(UI.Pauseanim.GetBool("Exit"));
+        Assert.Equal("1", Get("Time.timeScale"));
         Run("click InGameUI.StartOk");
 
         Assert.Contains("Chartboost: show interstitial at Default", Run("click InGameUI.BtnPause"));
