@@ -84,8 +84,11 @@ public static class Program
         typeof(InGameUI).Assembly.GetTypes().Concat(typeof(GameObject).Assembly.GetTypes()).First(t => t.Name == name);
 
     /// <summary>The first component of that type in the scene.</summary>
-    static object First(Type type) =>
-        Engine.objects.Select(o => typeof(GameObject).GetMethod("GetComponent").MakeGenericMethod(type).Invoke(o, null)).First(c => c != null);
+    static object First(Type type)
+    {
+        var getComponent = typeof(GameObject).GetMethod("GetComponent").MakeGenericMethod(type);
+        return Engine.objects.Select(o => getComponent.Invoke(o, null)).First(c => c != null);
+    }
 
     /// <summary>"Type.member.member…": a static member, or that of the first component of the type.</summary>
     static object Get(string path)

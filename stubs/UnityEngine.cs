@@ -299,7 +299,7 @@ namespace UnityEngine
         {
             if (pending >= 0)
             {
-                foreach (var o in objects.ToList()) o.destroyed = true;
+                foreach (var o in objects) o.destroyed = true;
                 objects.Clear();
                 invokes.Clear();
                 touching.Clear();
