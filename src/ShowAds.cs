@@ -76,8 +76,10 @@ public class ShowAds {
 
     public void InitializeAdmobInterstitial()
     {
-            // Each call replaces the interstitial with a new request, so InGameUI calls it at
-            // every level start to have a fresh one ready.
+            // Each call destroys the old interstitial and replaces it with a new request, so
+            // InGameUI calls it at every level start to have a fresh one ready.
+            if (interstitial != null)
+                interstitial.Destroy();
             interstitial = new InterstitialAd(lcAdmobIntstl);
             AdRequest request = createAdRequest();
             interstitial.LoadAd(request);

@@ -1,5 +1,5 @@
 // Stand-ins for the ad SDKs (AdMob, Chartboost, Leadbolt's AdController, Unity Ads): no ad is
-// fetched or shown; each call prints one line that says what would load or show.
+// fetched or shown; each call prints one line that says what would load, show or be destroyed.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -42,6 +42,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request) { Console.WriteLine("AdMob: load interstitial " + adUnitId); }
         public void Show() { Console.WriteLine("AdMob: show interstitial " + adUnitId); }
+        public void Destroy() { Console.WriteLine("AdMob: destroy interstitial " + adUnitId); }
     }
 }
 

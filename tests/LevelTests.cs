@@ -23,7 +23,7 @@ public class LevelTests : HostTest
         Assert.True(UI.Leveltexts[k].activeSelf && UI.Levelsdata[k].activeSelf);
         Assert.Equal(time, UI.TotalGameTime);
         Assert.True(UI.startDiaanim.GetBool("Exit"));
-        Assert.Contains("AdMob: load interstitial admob-interstitial-0002", output);
+        Assert.Contains("AdMob: destroy interstitial admob-interstitial-0002\nAdMob: load interstitial admob-interstitial-0002", output.Replace("\r", ""));
 
         Run("wait 0.28");
         Assert.True(Named("Controls").activeSelf);
