@@ -61,16 +61,14 @@ public class ParkingScript : MonoBehaviour {
         if (GameObject.FindGameObjectWithTag("Parking") != null)
         {
           
-            Vector3 playerfoward = this.transform.TransformDirection(Vector3.forward);
             parkingarea = GameObject.FindGameObjectWithTag("Parking");
-            Vector3 area = parkingarea.transform.position - this.transform.position;
             dot = Vector3.Dot(this.transform.forward, parkingarea.transform.forward);
         }
-        Vector3 down = transform.TransformDirection(Vector3.up);
-        Debug.DrawRay(new Vector3(this.transform.position.x, this.transform.position.y-rayoffset, this.transform.position.z), -1* down * 2f, Color.green);
+        Vector3 up = transform.TransformDirection(Vector3.up);
+        Debug.DrawRay(new Vector3(this.transform.position.x, this.transform.position.y-rayoffset, this.transform.position.z), -1* up * 2f, Color.green);
         // Casts 2 units down from the car, lowered by rayoffset, to find the spot the car is
         // standing on.
-        if (Physics.Raycast(new Vector3(this.transform.position.x, this.transform.position.y - rayoffset, this.transform.position.z), -1 * down,out hit, 2f))
+        if (Physics.Raycast(new Vector3(this.transform.position.x, this.transform.position.y - rayoffset, this.transform.position.z), -1 * up,out hit, 2f))
         {
             if (hit.collider.tag == "Parking")
             {      
