@@ -17,7 +17,7 @@ public class ParkingScript : MonoBehaviour {
     /// Index of the next parking in parkings; when it equals the length, the level is marked
     /// complete.
     /// </summary>
-    int i=0;
+    int nextParking=0;
     float dot;
     public AudioSource aud;
     public AudioClip clp;
@@ -29,33 +29,33 @@ public class ParkingScript : MonoBehaviour {
     public Canvas charcan;
     public GameObject charcam;
     bool check=false;
-    bool chk2=false;
+    bool completeSet=false;
     public bool complete=false;
     public UnityEngine.UI.Text objectivetext;
 	
 	void Start () 
     {
-        chk2 = false;
+        completeSet = false;
         complete = false;
 	}
 	void Update () 
     {
         // CharacterPark.check is set elsewhere; it opens the objective dialog only while parkings
         // remain.
-        if (CharacterPark.check && i < parkings.Length)
+        if (CharacterPark.check && nextParking < parkings.Length)
         {
             anim.SetBool("NoExit", false);
             anim.SetBool("Exit", true);
             CharacterPark.check = false;
         }
 
-        // chk2 makes complete switch to true only once.
-        if (i == parkings.Length)
+        // completeSet makes complete switch to true only once.
+        if (nextParking == parkings.Length)
         {
-            if (!chk2)
+            if (!completeSet)
             { 
                 complete = true;
-                chk2 = true; 
+                completeSet = true; 
             }
         }
         if (GameObject.FindGameObjectWithTag("Parking") != null)
@@ -131,10 +131,10 @@ public class ParkingScript : MonoBehaviour {
         // spot is destroyed.
         parking.GetComponent<BoxCollider>().enabled = false;
 
-        // The bound stops i from passing the end of parkings.
-        if (i < parkings.Length)
+        // The bound stops nextParking from passing the end of parkings.
+        if (nextParking < parkings.Length)
         {
-            i++;
+            nextParking++;
         }
     }
 
@@ -151,9 +151,9 @@ public class ParkingScript : MonoBehaviour {
         GameObject.FindGameObjectWithTag("GameUI").GetComponent<InGameUI>().DeActiveAll(false);
         parking.GetComponent<BoxCollider>().enabled = false;
 
-        if (i < parkings.Length)
+        if (nextParking < parkings.Length)
         {
-            i++;
+            nextParking++;
         }
     }
 
@@ -163,9 +163,9 @@ public class ParkingScript : MonoBehaviour {
         GameObject.FindGameObjectWithTag("GameUI").GetComponent<InGameUI>().DeActiveAll(true);
         aud.PlayOneShot(clp);
         // Activates the next spot in order, and does nothing once every spot is done.
-        if (i < parkings.Length && parkings[i] != null)
+        if (nextParking < parkings.Length && parkings[nextParking] != null)
         {
-            parkings[i].SetActive(true);
+            parkings[nextParking].SetActive(true);
         }
         anim.SetBool("Exit", false);
         anim.SetBool("NoExit", true);
