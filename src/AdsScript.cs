@@ -22,10 +22,10 @@ public class AdsScript : MonoBehaviour {
 
       // Ads are initialized once per process; later scenes only overwrite the ids, which no longer
       // affect the already-created ad objects.
-      if (!ShowAds.Instance.isFirstTime)
+      if (!ShowAds.Instance.isInitialized)
       {
         ShowAds.Instance.InitializeAds();
-        ShowAds.Instance.isFirstTime = true;
+        ShowAds.Instance.isInitialized = true;
       }
     }
 

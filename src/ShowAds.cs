@@ -9,12 +9,11 @@ using ChartboostSDK;
 public class ShowAds {
 
     private static ShowAds instance;
-    /// <summary>
-    /// Set by the loader script so InitializeAds runs only once, although the name reads the other
-    /// way.
-    /// </summary>
     public int ShowAdCounter;
-    public bool isFirstTime;
+    /// <summary>
+    /// Set by the loader script so InitializeAds runs only once.
+    /// </summary>
+    public bool isInitialized;
 
     public string lcAdmobBanner;
     public string lcAdmobIntstl;

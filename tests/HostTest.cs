@@ -20,7 +20,7 @@ public abstract class HostTest
         PlayerPrefs.DeleteAll();
         Time.timeScale = 1;
         InGameUI.isGameStart = false;
-        ShowAds.Instance.isFirstTime = false;
+        ShowAds.Instance.isInitialized = false;
         started = Capture(Program.Start);
     }
 
